@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using System.Xml;
+using CoordSysXML;
+using RENRAVEL;
+
+namespace CSTransform
+{
+    class CoordSysRENRAVEL
+    {
+
+        private static void AddCSFolderToList(List<CoordSys> res, RENRAVEL.FolderType Folder)
+        {
+            if (Folder.CoordSys != null)
+            {
+                foreach (RENRAVEL.CoordSys CS in Folder.CoordSys)
+                {
+                    CoordSys NewCS = new CoordSys();
+
+                    if ((NewCS.GetCoorSys(CS.name, GetDatum(CS.datum))))
+                        res.Add(NewCS);
+                    else
+                        NewCS.Free();
+                }
+
+            }
+            if (Folder.Folder != null)
+            {
+                foreach (RENRAVEL.FolderType Sub in Folder.Folder)
+                    AddCSFolderToList(res, Sub);
+            }
+        }
+
+
+        public static List<CoordSys> GetCoordSys(string JCSFN)
+        {
+            List<CoordSys> res = new List<CoordSys>();
+
+            StreamReader reader = new StreamReader(JCSFN);
+            XmlSerializer serializer = new XmlSerializer(typeof(RENRAVEL.Document));
+
+            RENRAVEL.Document Doc = (RENRAVEL.Document)serializer.Deserialize(reader);
+
+            if (Doc == null)
+                return res;
+
+            CoordinateSystems coordsys = Doc.CoordinateSystems;
+
+            if (coordsys.CoordSys != null)
+            {
+                foreach (RENRAVEL.CoordSys CS in coordsys.CoordSys)
+                {
+                    CoordSys NewCS = new CoordSys();
+
+                    if ((NewCS.GetCoorSys(CS.name, GetDatum(CS.datum))))
+                        res.Add(NewCS);
+                    else
+                        NewCS.Free();
+                }
+
+            }
+            if (coordsys.Folder != null)
+            {
+                foreach (RENRAVEL.FolderType Folder in coordsys.Folder)
+                    AddCSFolderToList(res, Folder);
+            }
+
+            reader.Close();
+            return res;
+        }
+ 
+
+        public static object GetObjectByClassName(object[] Items, string ClassName)
+        {
+            object Result = null;
+            foreach (object item in Items)
+            {
+                if (item.GetType().Name == ClassName)
+                    return item;
+            }   
+            return Result;
+        }
+
+
+        public static string GetDatum(object datum)
+        {      
+            XmlNode[] Datum = (System.Xml.XmlNode[])datum;
+            foreach (System.Xml.XmlNode Val in Datum)
+            {
+                if(Val.ParentNode != null)
+                    return Val.ParentNode.InnerXml;
+                else 
+                    return "";
+            }
+            return "";
+        }
+
+    }
+}

@@ -1,0 +1,13 @@
+using ReportsDLL;
+using Templates;
+
+namespace garvimex;
+static class Program {
+  /// <summary>
+  /// The main entry point for the application.
+  /// </summary>
+  [STAThread]
+  static void Main(string[] args) {
+    ((IJReports)new JReports()).ConsoleMain(args);
+  }
+}
