@@ -1,7 +1,6 @@
 using System;
 using ReportsDLL;
 using CoordShow;
-using CoordSysXML;
 using System.Xml.Serialization;
 using System.Xml;
 
@@ -736,8 +735,8 @@ namespace CSTransform
             double CosLambda = Math.Cos(lon * Math.PI / 180.0);
             double SinPhi = Math.Sin(lat * Math.PI / 180.0);
             double SinLambda = Math.Sin(lon * Math.PI / 180.0);
-            double[,] H = new double[,] { { -SinLambda, CosLambda, 0.0 },
-                                          { -SinPhi * CosLambda, -SinPhi * SinLambda, CosPhi },
+            double[,] H = new double[,] { { -SinPhi * CosLambda, -SinPhi * SinLambda, CosPhi },
+                                          { -SinLambda, CosLambda, 0.0 },
                                           { CosLambda * CosPhi, SinLambda * CosPhi, SinPhi } };
 
             double[,] Tmp1 = new double[3, 3];

@@ -20,7 +20,7 @@ namespace CSTransform
             if (cs == null)
                 return 0;
             cs.Forward_T(lat, lon, alt, ref st, out double north, out double east, out double height, ref dt);
-            CSScaleFactor factory = CoordSysBasic.GetTransFactory();
+            ReportsDLL.CSTransFactoryCommon factory = CoordSysBasic.GetTransFactory();
             double res = factory.Get_scale_factors_and_convergence(ADatum, TimeFunc.ReportTime.Epoch2ISO8601(st), north, east, height,
                 out CombinedGroundFactor, out ElevationFactor, out GridScaleFactor, out Convergence);
             return res;

@@ -106,6 +106,45 @@ namespace ReportsDLL
             pElevationFactor = 0.0;
             pGridScaleFactor = 0.0;
             pConvergence = 0.0;
+            if (!xml.Contains("TARGET_COORDINATE_SYSTEM_ID=\"CSP_"))
+                return -1.0;
+
+            // Геодезические точки сетки: сама точка и шаги на step метров по северу и востоку
+            const double step = 10.0;
+            double[,] grid = { { x, y }, { x - step / 2, y }, { x + step / 2, y }, { x, y - step / 2 }, { x, y + step / 2 } };
+            double[] lat = new double[5], lon = new double[5];
+            IntPtr tb = createTransBase(xml);
+            for (int i = 0; i < 5; i++)
+            {
+                double t = 0.0;
+                if (pro_geo_trans_base_inverse(tb, grid[i, 0], grid[i, 1], z, ref t, out lat[i], out lon[i], out _, out _) != 0)
+                {
+                    pro_geo_trans_base_free(tb);
+                    return -1.0;
+                }
+                lat[i] *= 180.0 / Math.PI;
+                lon[i] *= 180.0 / Math.PI;
+            }
+            pro_geo_trans_base_free(tb);
+
+            IntPtr di = pro_geo_datum_info_init(xml);
+            IntPtr el = pro_geo_datum_info_ellipsoid(di, ProEndPointEnum.PRO_TARGET);
+            // Масштаб: расстояние по сетке к геодезическому; сближение: азимут северного направления сетки
+            pro_geodesic_inverse(el, lat[3], lon[3], lat[4], lon[4], out double s12, out _, out _);
+            pro_geodesic_inverse(el, lat[1], lon[1], lat[2], lon[2], out _, out double azi, out _);
+            // Радиусы кривизны меридиана M и первого вертикала N по дугам в 2d градусов
+            const double d = 1e-4;
+            pro_geodesic_inverse(el, lat[0] - d, lon[0], lat[0] + d, lon[0], out double sM, out _, out _);
+            pro_geodesic_inverse(el, lat[0], lon[0] - d, lat[0], lon[0] + d, out double sN, out _, out _);
+            pro_ellipsoid_free(el);
+            pro_geo_datum_info_free(di);
+
+            double arc = 2 * d * Math.PI / 180.0;
+            double R = Math.Sqrt(sM / arc * sN / (arc * Math.Cos(lat[0] * Math.PI / 180.0)));
+            pGridScaleFactor = step / s12;
+            pConvergence = azi;
+            pElevationFactor = R / (R + z);
+            pCombinedGroundFactor = pGridScaleFactor * pElevationFactor;
             return 0.0;
         }
     }

@@ -1,5 +1,5 @@
 using CoordShow;
-using ReportAdds;
+using static ReportsDLL.ReportAdds;
 using static CoordShow.TRGetStringByTypeFormat;
 using ProTimeAffinityEnum = ReportsDLL.ProTimeAffinityEnum;
 

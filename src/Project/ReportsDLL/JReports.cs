@@ -1,10 +1,7 @@
 using CoordShow;
 using CSTransform;
-using GeneralTransformFunc;
-using GeneralTransformFunc.SydeRixRaster;
-using ReportsDLL.TimeFunc;
+using TimeFunc;
 using Newtonsoft.Json;
-using SydeRixRaster;
 using static ReportsDLL.ReportAdds;
 using System;
 using System.Collections.Generic;
@@ -12,7 +9,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text;
-using VectorGeo;
 
 namespace ReportsDLL
 {
@@ -26,7 +22,7 @@ namespace ReportsDLL
 
         // Окружение прочитать предопределённые переменные из файла args[iBeg] если он есть
         // иначе прочитать значения из параметров args[iBeg]...
-        private static void ReadDefVars(string[] args, int iBeg, ref TRReportDefaultVars ADV)
+        internal static void ReadDefVars(string[] args, int iBeg, ref TRReportDefaultVars ADV)
         {
             if (args.Length <= iBeg)
                 return;
@@ -64,7 +60,7 @@ namespace ReportsDLL
         // Путь к шаблону определяет ReportStorageConfiguration.GetTemplatePathByName
         public static string GetTemplatePathByName(string AKey)
         {
-            return AuxDataDLL.ReportStorageConfiguration.GetTemplatePathByName(AKey);
+            return FilePathUtility.GetTemplateReportFileName(AKey);
         }
         // Добавить все шрифты из папки templates\ttf
         public static void LoadFonts()
@@ -275,7 +271,7 @@ namespace ReportsDLL
         // Получить имя файла для AKey
         public static string GetTemplateReportFileName(string ARepName)
         {
-            return AuxDataDLL.ReportStorageConfiguration.GetReportFilePath(ARepName);
+            return FilePathUtility.GetTemplateReportFileName(ARepName);
         }
         public int NGSReportECS(string AJSONFNs, string AExpFNs, TRReportDefaultVars ADV)
         {
