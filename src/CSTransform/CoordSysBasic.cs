@@ -217,7 +217,7 @@ namespace CSTransform
             {
                 if (GetTransFactory()!=null)
                 {
-                    return GetTransFactory().fetchTransList("CSG_WGS_84", "", "", "", "", AID,AZN,AVID,AVZN,AG,"en-US",AEpoch);
+                    return GetTransFactory().fetchTransList("CSG_WGS_84", "", "", "", "", AID,AZN,AVID,AVZN,AG,"en-US",AEpoch) ?? "";
                 }
                 else return "";
             }

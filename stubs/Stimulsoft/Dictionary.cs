@@ -1,4 +1,6 @@
 // Stand-in for Stimulsoft Reports (Stimulsoft.Report.Dictionary): only the members that report calls.
+using System.Data;
+
 namespace Stimulsoft.Report.Dictionary
 {
     public enum StiSelectionMode { First, FromVariable, Nothing }
@@ -43,7 +45,8 @@ namespace Stimulsoft.Report.Dictionary
         public StiVariable this[string name] => Find(v => v.Name == name);
     }
 
-    public class StiDatabaseCollection : List<string> { }
+    // The registered data, by name
+    public class StiDatabaseCollection : Dictionary<string, DataSet> { }
 
     public class StiDictionary
     {

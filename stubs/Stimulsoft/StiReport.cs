@@ -23,7 +23,6 @@ namespace Stimulsoft.Report
         private static readonly Regex ColumnRef = new Regex(@"(?<![\w""])([A-Za-z_]\w*)\.[A-Za-z_]\w*");
 
         private string template = "";
-        private readonly Dictionary<string, DataTable> tables = new Dictionary<string, DataTable>();
 
         public StiDictionary Dictionary { get; } = new StiDictionary();
         public StiGlobalizationManager GlobalizationManager { get; } = new StiGlobalizationManager();
@@ -37,9 +36,7 @@ namespace Stimulsoft.Report
 
         public void RegData(string name, DataSet dataSet)
         {
-            Dictionary.Databases.Add(name);
-            foreach (DataTable table in dataSet.Tables)
-                tables[table.TableName] = table;
+            Dictionary.Databases[name] = dataSet;
         }
 
         public void Compile() { }
@@ -57,7 +54,7 @@ namespace Stimulsoft.Report
             foreach (string line in template.Split('\n'))
             {
                 DataTable table = ColumnRef.Matches(string.Join(" ", Expression.Matches(line).Select(m => m.Groups[1].Value)))
-                    .Select(m => tables.GetValueOrDefault(m.Groups[1].Value)).FirstOrDefault(t => t != null);
+                    .Select(m => FindTable(m.Groups[1].Value)).FirstOrDefault(t => t != null);
                 if (table == null)
                     lines.Add(RenderLine(line, null));
                 else
@@ -124,13 +121,18 @@ namespace Stimulsoft.Report
             int dot = word.IndexOf('.');
             if (dot > 0)
             {
-                DataTable table = tables.GetValueOrDefault(word.Substring(0, dot)) ?? throw new Exception("Unknown data source: " + word);
+                DataTable table = FindTable(word.Substring(0, dot)) ?? throw new Exception("Unknown data source: " + word);
                 DataRow current = row != null && row.Table == table ? row : table.Rows.Count > 0 ? table.Rows[0] : null;
                 object value = current?[word.Substring(dot + 1)];
                 return value == null || value == DBNull.Value ? "" : value;
             }
             StiVariable variable = Dictionary.Variables[word] ?? throw new Exception("Unknown variable: " + word);
             return variable.GetValue();
+        }
+
+        private DataTable FindTable(string name)
+        {
+            return Dictionary.Databases.Values.Select(dataSet => dataSet.Tables[name]).FirstOrDefault(t => t != null);
         }
 
         private static void SkipSpaces(string s, ref int pos)

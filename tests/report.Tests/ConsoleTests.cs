@@ -64,12 +64,12 @@ public class ConsoleTests : ReportTestBase
     [Fact]
     public void DefaultsComeFromAFileOrFromArguments()
     {
-        string template = Write("t.mrt", "{UnitType} {TimeType} {AngleType} {AngleRound} {LengthRound}\n"), json = Write("d.json", PointsJson);
-        TRReportDefaultVars defaults = new TRReportDefaultVars("", AUnit: 4, ATime: 0, AAngleRound: 2);
+        string template = Write("t.mrt", "{UnitType} {TimeType} {AngleType} {AngleRound} {LengthRound} {ProjectEpoch}\n"), json = Write("d.json", PointsJson);
+        TRReportDefaultVars defaults = new TRReportDefaultVars("", AUnit: 4, ATime: 0, AAngleRound: 2, APrjEpoch: 2020.5);
         string file = Write("defaults.json", JsonConvert.SerializeObject(defaults));
 
-        Assert.Equal((0, "4 0 2 2 4\n"), RunConsole(template, json, "/R", file));
-        Assert.Equal((0, "9 2 0 3 1\n"), RunConsole(template, json, "/R", "none.jcs", "9", "2", "0", "3", "1"));
+        Assert.Equal((0, "4 0 2 2 4 2020.5\n"), RunConsole(template, json, "/R", file));
+        Assert.Equal((0, "9 2 0 3 1 0\n"), RunConsole(template, json, "/R", "none.jcs", "9", "2", "0", "3", "1"));
     }
 
     [Fact]

@@ -62,4 +62,18 @@ public class NgsTests : ReportTestBase
         Assert.Equal("NAD83(2011) / UTM zone 13N", CoordSys.CSNameByCoord(39.74, -104.99, 1600));
         Assert.Contains("ZNA_UTM_ZONE_13", CoordSys.CSDatumByCoord(39.74, -104.99, 1600));
     }
+
+    [Fact]
+    public void ComposedListsRunAsTheBuiltInOnes()
+    {
+        foreach (var (id, zone, builtIn) in new[] { ("CSE_ITRF2014", "", "ITRF2014ECEF"), ("CSP_WGS_84", "ZNA_WORLD_MERCATOR_BETWEEN_80DEG_S_AND_84DEG_N", "WGS84GRID"),
+            ("CSG_NAD83_2011", "", "NAD83_2011_GEO"), ("CSE_NAD83_2011", "", "NAD83_2011_ECEF"), ("CSG_WGS_84", "", "WGS84BLH") })
+        {
+            string list = CoordSysBasic.GetTransList(id, zone, "", "", "", 2010), expected = CoordSys.GetDefCSDatumByID(builtIn);
+            foreach (CSAxis axis in Enum.GetValues<CSAxis>())
+                Assert.Equal(CoordSys.ForwardS_T(axis, expected, 40, -100, 300, 2020, 2020), CoordSys.ForwardS_T(axis, list, 40, -100, 300, 2020, 2020), 6);
+        }
+        Assert.Equal("", CoordSysBasic.GetTransList("CSG_NAD83_2011", "", "CSV_NAVD88", "", ""));
+        Assert.Equal("", CoordSysBasic.GetTransList("CSP_NAD83_2011", "ZNA_NO_ZONE", "", "", ""));
+    }
 }
