@@ -18,19 +18,20 @@ namespace ReportsDLL
         public static int ConsoleMain(IJReports AReports, string[] args)
         {
             int res = 1;
+            string form = args.Length > 0 ? args[0].ToUpper() : "";
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(JReports.LogFileName));
-                if (args.Length >= 7 && args[0].ToUpper() == "/TEST")
+                if (args.Length >= 7 && form == "/TEST")
                     res = AReports.TestExport(args[1], args[2], args[3], int.Parse(args[4]), args[5], args[6]);
-                else if (args.Length >= 3 && args[0].ToUpper() != "/TEST")
+                else if (args.Length >= 3 && form != "/TEST")
                 {
                     TRReportDefaultVars ADV = new TRReportDefaultVars("");
                     JReports.ReadDefVars(args, 3, ref ADV);
                     JReports.LoadFonts();
-                    if (args[0].ToUpper() == "/NGS")
+                    if (form == "/NGS")
                         res = AReports.NGSReport(args[1], args[2], ADV);
-                    else if (args[0].ToUpper() == "/NGSECS")
+                    else if (form == "/NGSECS")
                         res = AReports.NGSReportECS(args[1], args[2], ADV);
                     else
                         res = AReports.Report(args[0], args[1], args[2], ADV);
