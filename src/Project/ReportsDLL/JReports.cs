@@ -239,7 +239,7 @@ namespace ReportsDLL
             return AuxDataDLL.ReportExportSettings.ExportSettings.GetSettingsBySaveFormat(AExportFormat);
         }
 
-        private static Stimulsoft.Report.StiExportFormat GetStiExportFormatByExt(string AExt)
+        internal static Stimulsoft.Report.StiExportFormat GetStiExportFormatByExt(string AExt)
         {
             if (String.Compare(AExt, ".txt", true) == 0)
                 return Stimulsoft.Report.StiExportFormat.Text;

@@ -5,12 +5,10 @@ namespace AuxDataDLL.ReportExportSettings
     // Настройки экспорта отчетов по расширению файла или по номеру формата сохранения
     public class ExportSettings
     {
-        // Расширения в порядке номеров форматов сохранения (как их сопоставляет JReports.GetStiExportFormatByExt)
-        private static readonly string[] Exts = { ".txt", ".csv", ".html", ".pdf", ".docx", ".xls", ".ods", ".odt", ".jpeg" };
-
+        // Номер формата сохранения - номер формата экспорта, который JReports.GetStiExportFormatByExt дает расширению
         public static StiPageRangeExportSettings GetSettingsByExt(string AExt)
         {
-            return GetSettingsBySaveFormat(Array.FindIndex(Exts, e => string.Compare(e, AExt, true) == 0));
+            return GetSettingsBySaveFormat((int)ReportsDLL.JReports.GetStiExportFormatByExt(AExt));
         }
 
         public static StiPageRangeExportSettings GetSettingsBySaveFormat(int AExportFormat)
