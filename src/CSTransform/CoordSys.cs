@@ -815,7 +815,7 @@ namespace CSTransform
         /// <returns>double - угол места в градусах</returns>
         private static double GetVecGeoElevAngle(double a, double f, double lat1, double lon1, double h1, double lat2, double lon2, double h2, double ps12)
         {
-            if ((ps12 < 0.02) && ((h2 - h1) < 0.02))
+            if (ps12 < 0.02)
             {
                 if (h2 > h1)
                     return 90;
@@ -837,7 +837,10 @@ namespace CSTransform
             double Z1 = a / Math.Sqrt(1 - ecc2 * Math.Pow(SinPhi2, 2));
             double zero_z = SinPhi1 * SinPhi2 + CosPhi1 * CosPhi2 * Math.Cos(lambda2 - lambda1);
             double zero_z1 = (Z1 + h2) * zero_z - (n1 + h1) - ecc2 * (Z1 * SinPhi2 - n1 * SinPhi1) * SinPhi1;
-            zero_z1 = zero_z1 / ps12;
+            double dX = (Z1 + h2) * CosPhi2 * Math.Cos(lambda2) - (n1 + h1) * CosPhi1 * Math.Cos(lambda1);
+            double dY = (Z1 + h2) * CosPhi2 * Math.Sin(lambda2) - (n1 + h1) * CosPhi1 * Math.Sin(lambda1);
+            double dZ = (Z1 * (1 - ecc2) + h2) * SinPhi2 - (n1 * (1 - ecc2) + h1) * SinPhi1;
+            zero_z1 = zero_z1 / Math.Sqrt(dX * dX + dY * dY + dZ * dZ);
             if (zero_z1 == 0.0)
                 return zero_z1;
             zero_z1 = Math.Acos(zero_z1);

@@ -70,8 +70,7 @@ namespace CSTransform
             CoordSys newCS = new();
             if (newCS.GetCoorSys(AName, ADatum))
             {
-                Favorites.Add(newCS);
-                FavoritesKeys.Add(ADatum);
+                AddCStoFavorites(newCS);
                 return newCS;
             }
             newCS.Free();

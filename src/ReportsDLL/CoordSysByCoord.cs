@@ -47,7 +47,7 @@ namespace CoordSysByCoords
                 "(SELECT Id FROM MyRTreeTable WHERE" +
                 " (@X BETWEEN minX and maxX) AND (@Y BETWEEN minY and maxY))" +
                 " ORDER BY Id,Ord";
-            ReportsDLL.SqliteDataBaseConnection sqliteDataBaseConnection = new(dbFile);
+            using ReportsDLL.SqliteDataBaseConnection sqliteDataBaseConnection = new(dbFile);
             DbDataReader reader = sqliteDataBaseConnection.CreateSqliteDataBaseCommand(sql)
                 .SetParameter("@X", X).SetParameter("@Y", Y).GetDataReader();
 

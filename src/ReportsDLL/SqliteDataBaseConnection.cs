@@ -6,7 +6,7 @@ namespace ReportsDLL
     /// <summary>
     /// Объект подключения к БД CORS I
     /// </summary>
-    internal class SqliteDataBaseConnection
+    internal class SqliteDataBaseConnection : IDisposable
     {
         /// <summary>
         /// Объект подключения БД
@@ -33,6 +33,13 @@ namespace ReportsDLL
         public void Close()
         {
             connection.Close();
+        }
+        /// <summary>
+        /// Закрывает объект подключения БД и его запросы, когда выходим из блока using
+        /// </summary>
+        public void Dispose()
+        {
+            connection.Dispose();
         }
     }
     /// <summary>

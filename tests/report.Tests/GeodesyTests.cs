@@ -47,6 +47,7 @@ public class GeodesyTests : ReportTestBase
         Assert.Equal(n2020[1], ReportFunc.CoordConverterY_T_D(nad83, 45, -93, 250.5, 2020, 2020), 3);
         Assert.Equal(n2020[2].ToString("0.000", CultureInfo.InvariantCulture), ReportFunc.CoordConverterZ_T(nad83, 45, -93, 250.5, 2020, 2020, "8"));
         Assert.Equal("N 45° 00' 00.00000\"", ReportFunc.CoordConverterX(ReportFunc.GetDefCSDatumByID("WGS84BLH"), 45, -93, 250.5, "8"));
+        Assert.Equal("821.85\n", Report("{CoordConverterZ(GetDefCSDatumByID(\"WGS84BLH\"), 45, -93, 250.5, \"4\", \"-1\", \"2\", \"5\")}\n"));
     }
 
     [Fact]
@@ -93,6 +94,9 @@ public class GeodesyTests : ReportTestBase
     [Fact]
     public void CoordinateSystemFacts()
     {
+        // A system looked up before a report is in its list, with its name
+        ReportFunc.GetTypeCoordSys(ReportFunc.GetDefCSDatumByID("WGS84ECEF"));
+        Assert.Equal("WGS84(ECEF)(ECEF)\n", Report("{GetVarKeyName(this, \"CoordSys\", CoordSys)}\n"));
         Assert.Equal("WGS84 GEO 2 Radian\n", Report("{GetNameCoordSys(CoordSys)} {GetTypeNameCoordSys(CoordSys)} {GetTypeCoordSys(GetDefCSDatumByID(\"WGS84GRID\"))} {GetVarKeyName(this, \"AngleType\", \"3\")}\n"));
         string ecef = ReportFunc.GetDefCSDatumByID("WGS84ECEF"), blh = ReportFunc.GetDefCSDatumByID("NAD83_2011_GEO");
         Assert.Equal("WGS84(ECEF)", ReportFunc.GetNameCoordSys(ecef));
@@ -176,7 +180,11 @@ public class GeodesyTests : ReportTestBase
         Assert.Equal("0° 00' 00.00000\"", ReportFunc.GetAzimuth_F(0, 0, 0, 1, 0, 0, "-1"));
         Assert.Equal("90.00000°", ReportFunc.GetAzimuth_B(0, 0, 0, 0, 1, 0, "0"));
         // Over one degree of the equator the chord dips half a degree below the horizon
-        Assert.Equal("- 0.49999°", ReportFunc.GetElevAngle_F(0, 0, 0, 0, 1, 0, "0"));
-        Assert.Equal("- 0.49999°", ReportFunc.GetElevAngle_B(0, 0, 0, 0, 1, 0, "0"));
+        Assert.Equal("- 0.50000°", ReportFunc.GetElevAngle_F(0, 0, 0, 0, 1, 0, "0"));
+        Assert.Equal("- 0.50000°", ReportFunc.GetElevAngle_B(0, 0, 0, 0, 1, 0, "0"));
+        // 50 m up over 100 m: the rise over the slant distance, less the tilt of the normal
+        Assert.Equal("26.55989°", ReportFunc.GetElevAngle_F(45, -93, 100, 45.0009, -93, 150, "0"));
+        // Straight up
+        Assert.Equal("90.00000°", ReportFunc.GetElevAngle_F(45, -93, 100, 45, -93, 101, "0"));
     }
 }

@@ -61,6 +61,10 @@ public class NgsTests : ReportTestBase
         Assert.Equal("", CoordSys.CSDatumByCoord(-33.9, 18.4, 0));
         Assert.Equal("NAD83(2011) / UTM zone 13N", CoordSys.CSNameByCoord(39.74, -104.99, 1600));
         Assert.Contains("ZNA_UTM_ZONE_13", CoordSys.CSDatumByCoord(39.74, -104.99, 1600));
+        // Each look-up closes the database, found or not
+        for (int i = 0; i < 5; i++)
+            CoordSys.CSNameByCoord(-33.9, 18.4, 0);
+        Assert.InRange(Directory.GetFiles("/proc/self/fd").Count(fd => new FileInfo(fd).LinkTarget?.EndsWith("CORS.csbdb") == true), 0, 1);
     }
 
     [Fact]

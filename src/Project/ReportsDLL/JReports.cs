@@ -288,7 +288,7 @@ namespace ReportsDLL
             };
             if (ADV.RENRAVEL == "")
                 ADV.RENRAVEL = "NoSetFavValSel";
-            return Report(ngs, AJSONFNs, AExpFNs, ADV);
+            return Report(ngs, AJSONFNs, AExpFNs, ADV, TxtExportSettings);
         }
     }
 

@@ -36,7 +36,7 @@ namespace ReportsDLL
             Type[] vParamTypes = { typeof(StiReport), typeof(string), typeof(string) };
             string[] vParamDescriptions = { "Object of report(this)", "Name variable in report(\"CoordSys\")", "Variable in report(CoordSys)" };
             StiFunctions.AddFunction("SOLVIVIAFuncions", "", "GetVarKeyName", "Get key of variable", typeof(ReportsDLL.ReportFunc), typeof(string), "return key string", vParamTypes, vParamNames, vParamDescriptions);
-            StiFunctions.AddFunction("SOLVIVIAFuncions", "TimeFunction", "TimeSpanConverter", "Convert time database to region format", typeof(ReportsDLL.ReportFunc), typeof(string), "Converted timespan string", vParamTypes, vParamNames, vParamDescriptions);
+            StiFunctions.AddFunction("SOLVIVIAFuncions", "TimeFunction", "TimeSpanConverter", "Convert time database to region format", typeof(ReportsDLL.ReportFunc), typeof(string), "Converted timespan string", new Type[] { typeof(DateTime), typeof(string), typeof(string) }, new string[] { "Time", "ViewType", "Format" }, new string[] { "Database time in ISO8601 UTC format", "Time view type", "All supported standard date and time format specifiers" });
         }
         #endregion
 
@@ -63,7 +63,7 @@ namespace ReportsDLL
             Type[] vParamTypes = { typeof(DateTime), typeof(string), typeof(string), typeof(string) };
             string[] vParamDescriptions = { "Database time in ISO8601 UTC format", "Time type: GPS, UTC, LOCAL", "Time view type", "All supported standard date and time format specifiers" };
             StiFunctions.AddFunction("SOLVIVIAFuncions", "TimeFunction", "DateTimeConverter", "Convert time database to region format", typeof(ReportsDLL.ReportFunc), typeof(string), "Converted time string", vParamTypes, vParamNames, vParamDescriptions);
-            StiFunctions.AddFunction("SOLVIVIAFuncions", "TimeFunction", "TimeSpanConverter", "Convert timespan database to region format", typeof(ReportsDLL.ReportFunc), typeof(string), "Converted timespan string", vParamTypes, vParamNames, vParamDescriptions);
+            StiFunctions.AddFunction("SOLVIVIAFuncions", "TimeFunction", "TimeSpanConverter", "Convert timespan database to region format", typeof(ReportsDLL.ReportFunc), typeof(string), "Converted timespan string", new Type[] { vParamTypes[0], vParamTypes[2], vParamTypes[3] }, new string[] { vParamNames[0], vParamNames[2], vParamNames[3] }, new string[] { vParamDescriptions[0], vParamDescriptions[2], vParamDescriptions[3] });
         }
         #endregion
 
@@ -88,9 +88,9 @@ namespace ReportsDLL
         {
             return CSTransform.CoordSys.ForwardS(CSTransform.CSAxis.Z, Datum, Lat, Lon, Alt, UnitType, "-1", "-1", "-1");
         }
-        public static string CoordConverterZ(string Datum, double Lat, double Lon, double Alt, string UnitType, string AngleType, string LengthRound)
+        public static string CoordConverterZ(string Datum, double Lat, double Lon, double Alt, string UnitType, string AngleType, string LengthRound, string AngleRound)
         {
-            return CSTransform.CoordSys.ForwardS(CSTransform.CSAxis.Z, Datum, Lat, Lon, Alt, UnitType, AngleType, LengthRound, "-1");
+            return CSTransform.CoordSys.ForwardS(CSTransform.CSAxis.Z, Datum, Lat, Lon, Alt, UnitType, AngleType, LengthRound, AngleRound);
         }
         public static void AddCoordConverter()
         {
@@ -922,9 +922,9 @@ namespace ReportsDLL
         }
         public static void AddVectorGeoFunc()
         {
-            string[] vParamNames = { "CoordSys", "Lat1", "Lon1", "Alt1", "Lat2", "Lon2", "Alt2", "RoundType" };
-            Type[] vParamTypes = { typeof(string), typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(string) };
-            string[] vParamDescriptions = { "Xml script coordinate system", "Latitude coordinate point 1 in decimal degrees", "Logitude coordinate point 1 in decimal degrees", "Altitude coordinate point 1 in decimal degrees", "Latitude coordinate point 2 in decimal degrees", "Logitude coordinate point 2 in decimal degrees", "Altitude coordinate point 2 in decimal degrees", "Round float value" };
+            string[] vParamNames = { "Lat1", "Lon1", "Alt1", "Lat2", "Lon2", "Alt2", "UnitType", "RoundType" };
+            Type[] vParamTypes = { typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(string), typeof(string) };
+            string[] vParamDescriptions = { "Latitude coordinate point 1 in decimal degrees", "Logitude coordinate point 1 in decimal degrees", "Altitude coordinate point 1 in decimal degrees", "Latitude coordinate point 2 in decimal degrees", "Logitude coordinate point 2 in decimal degrees", "Altitude coordinate point 2 in decimal degrees", "Unit type", "Round float value" };
             StiFunctions.RemoveFunction("GetEllipsoidalDist");
             StiFunctions.AddFunction("SOLVIVIAFuncions"
                 , "Coordinate Systems"
@@ -940,9 +940,9 @@ namespace ReportsDLL
                 , new string[] { "GetAzimuth_F", "GetAzimuth_B", "GetElevAngle_F", "GetElevAngle_B" }
                 , new string[] { "Get vector forward azimuth", "Get vector back azimuth", "Get vector forward elevation azimuth", "Get vector back elevation azimuth" }
                 , new string[] { "Formated string vector X", "Formated string vector Y", "Formated string vector Z", "Get vector back elevation azimuth" }
-                , new Type[] { typeof(string), typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(string) }
-                , new string[] { "CoordSys", "Lat1", "Lon1", "Alt1", "Lat2", "Lon2", "Alt2", "AngleType" }
-                , new string[] { "Xml script coordinate system", "Latitude coordinate point 1 in decimal degrees", "Logitude coordinate point 1 in decimal degrees", "Altitude coordinate point 1 in decimal degrees", "Latitude coordinate point 2 in decimal degrees", "Logitude coordinate point 2 in decimal degrees", "Altitude coordinate point 2 in decimal degrees", "Unit type", "Round float value" }, 1
+                , new Type[] { typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(double), typeof(string) }
+                , new string[] { "Lat1", "Lon1", "Alt1", "Lat2", "Lon2", "Alt2", "AngleType" }
+                , new string[] { "Latitude coordinate point 1 in decimal degrees", "Logitude coordinate point 1 in decimal degrees", "Altitude coordinate point 1 in decimal degrees", "Latitude coordinate point 2 in decimal degrees", "Logitude coordinate point 2 in decimal degrees", "Altitude coordinate point 2 in decimal degrees", "Angle show format" }, 1
             );
         }
         #endregion
