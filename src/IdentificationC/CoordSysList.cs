@@ -39,7 +39,7 @@ namespace CSTransform
                     FavoritesValueSelected = FavoritesKeys.First();
                 return;
             }
-            foreach (CoordSys cs in CoordSysRENRAVEL.GetCoordSys(AFileDB))
+            foreach (CoordSys cs in CoordSysJCS.GetCoordSys(AFileDB))
             {
                 AddCStoFavorites(cs);
             }

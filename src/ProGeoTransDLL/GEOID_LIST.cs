@@ -1,4 +1,4 @@
-namespace RENRAVEL {
+namespace JCS {
     using System.Xml.Serialization;
     
     
@@ -92,7 +92,7 @@ namespace RENRAVEL {
         public string version;
         
         public Document() {
-            this.id = "RENRAVEL";
+            this.id = "JCS";
         }
     }
     

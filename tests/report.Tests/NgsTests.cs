@@ -9,7 +9,7 @@ public class NgsTests : ReportTestBase
         + " {\"Name\": \"PARIS\", \"Lat\": 48.85, \"Lon\": 2.35, \"Height\": 80.0, \"Time\": \"2024-03-01T14:00:00Z\"}]}";
 
     private const string Jcs = @"<?xml version=""1.0"" encoding=""utf-8""?>
-<Document id=""RENRAVEL"" version=""1"">
+<Document id=""JCS"" version=""1"">
   <CoordinateSystems>
     <Folder>
       <name>Geocentric</name>

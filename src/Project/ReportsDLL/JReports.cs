@@ -43,7 +43,7 @@ namespace ReportsDLL
 
             // иначе берем переменные из параметров
             if (args.Length > iBeg)
-                ADV.RENRAVEL = args[iBeg];
+                ADV.JCS = args[iBeg];
             if (args.Length > iBeg + 1)
                 Int32.TryParse(args[iBeg + 1], out ADV.UnitType);
             if (args.Length > iBeg + 2)
@@ -265,7 +265,7 @@ namespace ReportsDLL
         // Ведомость ngs
         public int NGSReport(string AJSONFNs, string AExpFNs, TRReportDefaultVars ADV)
         {
-            ADV.RENRAVEL = "";
+            ADV.JCS = "";
             return NGSReportECS(AJSONFNs, AExpFNs, ADV);
         }
         // Получить имя файла для AKey
@@ -286,8 +286,8 @@ namespace ReportsDLL
                 CutLongLines = false,
                 Encoding = Encoding.GetEncoding(0)
             };
-            if (ADV.RENRAVEL == "")
-                ADV.RENRAVEL = "NoSetFavValSel";
+            if (ADV.JCS == "")
+                ADV.JCS = "NoSetFavValSel";
             return Report(ngs, AJSONFNs, AExpFNs, ADV, TxtExportSettings);
         }
     }
@@ -304,7 +304,7 @@ namespace ReportsDLL
         public struct TRReportDefaultVars
         {
             // Имя системы координат на карте
-            public string RENRAVEL;
+            public string JCS;
             // Тип единиц измерений
             [DefaultValue(-1)]
             [JsonProperty(DefaultValueHandling = DefaultValueHandling.Populate)]
@@ -356,7 +356,7 @@ namespace ReportsDLL
                 int AViewTime = -1, int AAngle = -1, int AAngleRound = -1, int ALengthRound = -1, 
                 int AExportFormat = -1, double APrjEpoch = 0.0, string ALang = "en-US", string ATimeZone = "UTC") // Заполнить дефолтными переменными
             {
-                RENRAVEL = AJCS;
+                JCS = AJCS;
                 UnitType = AUnit;
                 TimeType = ATime;
                 ViewTimeType = AViewTime;
@@ -384,7 +384,7 @@ namespace ReportsDLL
             ReportVars.AddTimeType(reportD,ADV.TimeType);
             ReportVars.AddViewTimeType(reportD, ADV.ViewTimeType);
             ReportVars.AddTimeFormat(reportD);
-            ReportVars.AddCoordSys(reportD,ADV.RENRAVEL,AWin);
+            ReportVars.AddCoordSys(reportD,ADV.JCS,AWin);
             ReportVars.AddUnitType(reportD, ADV.UnitType);
             ReportVars.AddAngleType(reportD, ADV.AngleType);
             ReportVars.AddAngleRound(reportD, ADV.AngleRound);
@@ -514,9 +514,9 @@ namespace ReportsDLL
                 TRGetStringByTypeFormat.DefaultAngleType = (TEAngleType)AAngle;
             var variable = CreateReportVariableStd(reportD, "AngleType", TRGetStringByTypeFormat.TEAngleTypeName_lang, "Set my angle type", ((int)TRGetStringByTypeFormat.DefaultAngleType).ToString(), TRGetStringByTypeFormat.TEAngleType_Key, TRGetStringByTypeFormat.TEAngleType_Values);
         }
-        public static void AddCoordSys(Stimulsoft.Report.StiReport reportD, string RENRAVEL, bool AWin)
+        public static void AddCoordSys(Stimulsoft.Report.StiReport reportD, string AJCS, bool AWin)
         {
-            CoordSysList.FillKeyAndValues(RENRAVEL);
+            CoordSysList.FillKeyAndValues(AJCS);
             var variable = CreateReportVariableStd(reportD, "CoordSys", CoordSys.CoordSystem_Name_lang, "Set my coordinate system", CoordSysList.FavoritesValueSelected, CoordSysList.GetFavoritesKeys(), CoordSysList.GetFavoritesValues());
             if (AWin) 
             {   // Пробовал в DB, но плохо работает выбор по умолчанию и нужно, чтобы выводилось условное обозначение для компактного вида

@@ -2,18 +2,18 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml;
-using RENRAVEL;
+using JCS;
 
 namespace CSTransform
 {
-    class CoordSysRENRAVEL
+    class CoordSysJCS
     {
 
-        private static void AddCSFolderToList(List<CoordSys> res, RENRAVEL.FolderType Folder)
+        private static void AddCSFolderToList(List<CoordSys> res, JCS.FolderType Folder)
         {
             if (Folder.CoordSys != null)
             {
-                foreach (RENRAVEL.CoordSys CS in Folder.CoordSys)
+                foreach (JCS.CoordSys CS in Folder.CoordSys)
                 {
                     CoordSys NewCS = new CoordSys();
 
@@ -26,7 +26,7 @@ namespace CSTransform
             }
             if (Folder.Folder != null)
             {
-                foreach (RENRAVEL.FolderType Sub in Folder.Folder)
+                foreach (JCS.FolderType Sub in Folder.Folder)
                     AddCSFolderToList(res, Sub);
             }
         }
@@ -37,9 +37,9 @@ namespace CSTransform
             List<CoordSys> res = new List<CoordSys>();
 
             StreamReader reader = new StreamReader(JCSFN);
-            XmlSerializer serializer = new XmlSerializer(typeof(RENRAVEL.Document));
+            XmlSerializer serializer = new XmlSerializer(typeof(JCS.Document));
 
-            RENRAVEL.Document Doc = (RENRAVEL.Document)serializer.Deserialize(reader);
+            JCS.Document Doc = (JCS.Document)serializer.Deserialize(reader);
 
             if (Doc == null)
                 return res;
@@ -48,7 +48,7 @@ namespace CSTransform
 
             if (coordsys.CoordSys != null)
             {
-                foreach (RENRAVEL.CoordSys CS in coordsys.CoordSys)
+                foreach (JCS.CoordSys CS in coordsys.CoordSys)
                 {
                     CoordSys NewCS = new CoordSys();
 
@@ -61,7 +61,7 @@ namespace CSTransform
             }
             if (coordsys.Folder != null)
             {
-                foreach (RENRAVEL.FolderType Folder in coordsys.Folder)
+                foreach (JCS.FolderType Folder in coordsys.Folder)
                     AddCSFolderToList(res, Folder);
             }
 

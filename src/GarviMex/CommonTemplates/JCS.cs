@@ -1,7 +1,7 @@
 using System.Xml.Serialization;
 
 
-namespace RENRAVEL {
+namespace JCS {
 
   /// <remarks/>
   [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
