@@ -834,12 +834,12 @@ namespace CSTransform
 
             double ecc2 = 2 * f - Math.Pow(f, 2);
             double n1 = a / Math.Sqrt(1 - ecc2 * Math.Pow(SinPhi1, 2));
-            double Z1 = a / Math.Sqrt(1 - ecc2 * Math.Pow(SinPhi2, 2));
+            double n2 = a / Math.Sqrt(1 - ecc2 * Math.Pow(SinPhi2, 2));
             double zero_z = SinPhi1 * SinPhi2 + CosPhi1 * CosPhi2 * Math.Cos(lambda2 - lambda1);
-            double zero_z1 = (Z1 + h2) * zero_z - (n1 + h1) - ecc2 * (Z1 * SinPhi2 - n1 * SinPhi1) * SinPhi1;
-            double dX = (Z1 + h2) * CosPhi2 * Math.Cos(lambda2) - (n1 + h1) * CosPhi1 * Math.Cos(lambda1);
-            double dY = (Z1 + h2) * CosPhi2 * Math.Sin(lambda2) - (n1 + h1) * CosPhi1 * Math.Sin(lambda1);
-            double dZ = (Z1 * (1 - ecc2) + h2) * SinPhi2 - (n1 * (1 - ecc2) + h1) * SinPhi1;
+            double zero_z1 = (n2 + h2) * zero_z - (n1 + h1) - ecc2 * (n2 * SinPhi2 - n1 * SinPhi1) * SinPhi1;
+            double dX = (n2 + h2) * CosPhi2 * Math.Cos(lambda2) - (n1 + h1) * CosPhi1 * Math.Cos(lambda1);
+            double dY = (n2 + h2) * CosPhi2 * Math.Sin(lambda2) - (n1 + h1) * CosPhi1 * Math.Sin(lambda1);
+            double dZ = (n2 * (1 - ecc2) + h2) * SinPhi2 - (n1 * (1 - ecc2) + h1) * SinPhi1;
             zero_z1 = zero_z1 / Math.Sqrt(dX * dX + dY * dY + dZ * dZ);
             if (zero_z1 == 0.0)
                 return zero_z1;

@@ -73,26 +73,26 @@ namespace CSTransform
         }
         public static CoordSys GetBaseCoordSysFromResource(string AResName)
         {
-            string xmlStr = "";
+            string csName = "";
             string cstStr = "";
             if (AResName == "WGS84BLH")
             {
-                xmlStr = "WGS84(BLH)";
+                csName = "WGS84(BLH)";
                 cstStr = "<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>\r\n<TRANSFORM_LIST \r\n\tSOURCE_COORDINATE_SYSTEM_NAME=\"WGS84(ITRF2008)\" \r\n\tSOURCE_COORDINATE_SYSTEM_ID=\"CSG_WGS_84\" \r\n\tSOURCE_COORDINATE_SYSTEM_ZN=\"\" \r\n\tSOURCE_VERTICAL_SYSTEM_ID=\"\" \r\n\tSOURCE_VERTICAL_SYSTEM_ZN=\"\" \r\n\tTARGET_COORDINATE_SYSTEM_NAME=\"WGS84(ITRF2008)\" \r\n\tTARGET_COORDINATE_SYSTEM_ID=\"CSG_WGS_84\" \r\n\tTARGET_COORDINATE_SYSTEM_ZN=\"\" \r\n\tTARGET_VERTICAL_SYSTEM_ID=\"\" \r\n\tTARGET_VERTICAL_SYSTEM_ZN=\"\" \r\n\tLANGUAGE_ID=\"en-US\" \r\n>\r\n\t<TRANSFORM NAME=\"Identical Transformation\" \r\n\tselected=\"true\">\r\n\t\t<MDL_IDENTICAL />\r\n\t</TRANSFORM>\r\n</TRANSFORM_LIST>";
             }
             else if (AResName == "WGS84ECEF")
             {
-                xmlStr = "WGS84(ECEF)";
+                csName = "WGS84(ECEF)";
                 cstStr = "<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>\r\n<TRANSFORM_LIST \r\n\tSOURCE_COORDINATE_SYSTEM_NAME=\"WGS84(ITRF2008)\" \r\n\tSOURCE_COORDINATE_SYSTEM_ID=\"CSG_WGS_84\" \r\n\tSOURCE_COORDINATE_SYSTEM_ZN=\"\" \r\n\tSOURCE_VERTICAL_SYSTEM_ID=\"\" \r\n\tSOURCE_VERTICAL_SYSTEM_ZN=\"\" \r\n\tTARGET_COORDINATE_SYSTEM_NAME=\"WGS84(ITRF2008)\" \r\n\tTARGET_COORDINATE_SYSTEM_ID=\"CSE_WGS_84\" \r\n\tTARGET_COORDINATE_SYSTEM_ZN=\"\" \r\n\tTARGET_VERTICAL_SYSTEM_ID=\"\" \r\n\tTARGET_VERTICAL_SYSTEM_ZN=\"\" \r\n\tLANGUAGE_ID=\"en-US\" \r\n>\r\n\t<TRANSFORM NAME=\"WGS 84\" \r\n\tselected=\"true\">\r\n\t\t<MDL_GEODETIC PAR_SEMI_MAJOR_AXIS=\"6378137\" PAR_FLATTENING=\"0.00335281066474748\" PAR_PRIME_MERIDIAN_GREENWICH_LONGITUDE=\"0\" forward=\"false\"/>\r\n\t</TRANSFORM>\r\n</TRANSFORM_LIST>";
             }
             else if (AResName == "WGS84GRID")
             {
-                xmlStr = "WGS84(GRID)";
+                csName = "WGS84(GRID)";
                 cstStr = "<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>\r\n<TRANSFORM_LIST \r\n\tSOURCE_COORDINATE_SYSTEM_NAME=\"WGS84(ITRF2008)\" \r\n\tSOURCE_COORDINATE_SYSTEM_ID=\"CSG_WGS_84\" \r\n\tSOURCE_COORDINATE_SYSTEM_ZN=\"\" \r\n\tSOURCE_VERTICAL_SYSTEM_ID=\"\" \r\n\tSOURCE_VERTICAL_SYSTEM_ZN=\"\" \r\n\tTARGET_COORDINATE_SYSTEM_NAME=\"WGS 84 / World Mercator - 80° S-84° N\" \r\n\tTARGET_COORDINATE_SYSTEM_ID=\"CSP_WGS_84\" \r\n\tTARGET_COORDINATE_SYSTEM_ZN=\"ZNA_WORLD_MERCATOR_BETWEEN_80DEG_S_AND_84DEG_N\" \r\n\tTARGET_VERTICAL_SYSTEM_ID=\"\" \r\n\tTARGET_VERTICAL_SYSTEM_ZN=\"\" \r\n\tLANGUAGE_ID=\"en-US\" \r\n>\r\n\t<TRANSFORM NAME=\"World Mercator\" \r\n\tselected=\"true\">\r\n\t\t<MPR_MERCATOR_1SP PAR_FALSE_EASTING=\"0\" PAR_FALSE_NORTHING=\"0\" PAR_FLATTENING=\"0.00335281066474748\" PAR_LATITUDE_OF_NATURAL_ORIGIN=\"0\" PAR_LONGITUDE_OF_NATURAL_ORIGIN=\"0\" PAR_PRIME_MERIDIAN_GREENWICH_LONGITUDE=\"0\" PAR_SCALE_FACTOR_AT_NATURAL_ORIGIN=\"1\" PAR_SEMI_MAJOR_AXIS=\"6378137\" forward=\"true\"/>\r\n\t</TRANSFORM>\r\n</TRANSFORM_LIST>";
             }
             else if (AResName == "ITRF2014ECEF")
             {
-                xmlStr = "ITRF2014";
+                csName = "ITRF2014";
                 cstStr = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n" +
                     "<TRANSFORM_LIST SOURCE_COORDINATE_SYSTEM_NAME=\"WGS84(ITRF2008)\" SOURCE_COORDINATE_SYSTEM_ID=\"CSG_WGS_84\"" +
                     " SOURCE_COORDINATE_SYSTEM_ZN=\"\" SOURCE_VERTICAL_SYSTEM_ID=\"\" SOURCE_VERTICAL_SYSTEM_ZN=\"\" TARGET_COORDINATE_SYSTEM_NAME=\"ITRF2014\"" +
@@ -124,7 +124,7 @@ namespace CSTransform
             }
             else if (AResName == "ITRF2014BLH")
             {
-                xmlStr = "WGS84(ITRF2014)";
+                csName = "WGS84(ITRF2014)";
                 cstStr = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n" +
 
                     "<TRANSFORM_LIST SOURCE_COORDINATE_SYSTEM_NAME=\"WGS84(ITRF2008)\" SOURCE_COORDINATE_SYSTEM_ID=\"CSG_WGS_84\"" +
@@ -152,7 +152,7 @@ namespace CSTransform
             }
             else if (AResName == "NAD83_2011_ECEF")
             {
-                xmlStr = "NAD83_2011(ECEF)";
+                csName = "NAD83_2011(ECEF)";
                 cstStr = 
                     "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n" +
                     
@@ -180,7 +180,7 @@ namespace CSTransform
             }
             else if (AResName == "NAD83_2011_GEO")
             {
-                xmlStr = "NAD83_2011(BLH)";
+                csName = "NAD83_2011(BLH)";
                 cstStr =
                     "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n" +
 
@@ -205,7 +205,7 @@ namespace CSTransform
                     "</TRANSFORM_LIST>";
             }
 
-            return CoordSysList.GetOrAddCoordSys(cstStr, xmlStr);
+            return CoordSysList.GetOrAddCoordSys(cstStr, csName);
         }
 		public static string GetTransList(string AID, string AZN, string AVID, string AVZN, string AG, double AEpoch=2010.0)
         {

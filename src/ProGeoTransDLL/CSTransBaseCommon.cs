@@ -23,7 +23,7 @@ namespace ReportsDLL
 
         public bool IsCreated()
         {
-            return Transformation.Handle != IntPtr.Zero ? true : false;
+            return Transformation.Handle != IntPtr.Zero;
         }
 
         public void Free()
@@ -47,7 +47,7 @@ namespace ReportsDLL
 
             bool ret = pro_geo_trans_base_forward(this.Transformation.Handle,
                                                 xIn, yIn, zIn, ref tIn,
-                                                out xOut, out yOut, out zOut, out tOut) == 0 ? true : false;
+                                                out xOut, out yOut, out zOut, out tOut) == 0;
 
             if (!ret)
             {

@@ -103,10 +103,9 @@ namespace CoordSysByCoords
             Lon *= 2.0 * Math.PI / 360.0;
             U = Height;
             double eccentricity_1 = Math.Sqrt((1d / WGSf) * (2.0 - 1d / WGSf));
-            double temp = Math.Sin(0);
             double radiusN = 1.0;
             E = WGSa * radiusN * Lon;
-            temp = Math.Sin(Lat);
+            double temp = Math.Sin(Lat);
             double mu = Math.Log((1 + temp) / (1 - temp) * Math.Pow((1 - eccentricity_1 * temp) / (1 + eccentricity_1 * temp), eccentricity_1));
             N = WGSa * radiusN * mu / 2.0;
         }

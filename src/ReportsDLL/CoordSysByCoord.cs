@@ -18,7 +18,6 @@ namespace CoordSysByCoords
         public static CoordSys GetCoord(double Lat, double Lon, double Alt, string AFileDB = "CORS.csbdb")
         {
             string ADatum;
-            string AName;
             CoordSys CoordSysCurrent;
 
             ADatum = CoordSysList.FavoritesValueSelected;
@@ -52,7 +51,7 @@ namespace CoordSysByCoords
                 .SetParameter("@X", X).SetParameter("@Y", Y).GetDataReader();
 
             double Xp = 0;
-            double Yyp = 0;
+            double Yp = 0;
             double Xc = 0;
             double Yc = 0;
             double X1 = 0;
@@ -72,7 +71,7 @@ namespace CoordSysByCoords
                     // Проверяем последнюю точку - первую
                     if (CurrId != -1)
                     {
-                        LineCheck(ref bFind, X1, Y1, Xp, Yyp, X, Y);
+                        LineCheck(ref bFind, X1, Y1, Xp, Yp, X, Y);
                         if (bFind)
                         {
                             bAllEqual = true;
@@ -81,9 +80,9 @@ namespace CoordSysByCoords
                     }
                     CurrId = SId;
                     Xp = Convert.ToDouble(record["X"].ToString());
-                    Yyp = Convert.ToDouble(record["Y"].ToString());
+                    Yp = Convert.ToDouble(record["Y"].ToString());
                     X1 = Xp;
-                    Y1 = Yyp;
+                    Y1 = Yp;
                 }
                 else
                 {
@@ -97,7 +96,7 @@ namespace CoordSysByCoords
             // Проверяем последнюю точку - первую
             if (!bAllEqual)
             {
-                LineCheck(ref bFind, X1, Y1, Xp, Yyp, X, Y);
+                LineCheck(ref bFind, X1, Y1, Xp, Yp, X, Y);
             }
             if (!bFind) return null;
 

@@ -8,6 +8,6 @@ static class Program {
   /// </summary>
   [STAThread]
   static void Main(string[] args) {
-    ((IJReports)new JReports()).ConsoleMain(args);
+    new JReports().ConsoleMain(args);
   }
 }

@@ -305,7 +305,7 @@ namespace CoordShow
 
         public static string GetStringByType(Object Value, TRGetStringByTypeFormat AParams)
         {
-            string Res = Value?.ToString(); ;
+            string Res = Value?.ToString();
             if (Res == null) return "";
 
             switch (AParams.AVT)

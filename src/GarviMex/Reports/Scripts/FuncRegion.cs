@@ -27,7 +27,7 @@ namespace ReportsDLL
             if (Index > -1)
             {
                 return reportD.Dictionary.Variables[VarName].DialogInfo.Values[Index].ToString();
-            };
+            }
             return "";
         }
         public static void AddGetVarKeyName()
