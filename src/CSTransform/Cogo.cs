@@ -18,7 +18,7 @@ namespace CSTransform
             Convergence = 0;
             CoordSys? cs = CoordSysList.GetOrAddCoordSys(ADatum);
             if (cs == null)
-                return 0;
+                return -1;
             cs.Forward_T(lat, lon, alt, ref st, out double north, out double east, out double height, ref dt);
             ReportsDLL.CSTransFactoryCommon factory = CoordSysBasic.GetTransFactory();
             double res = factory.Get_scale_factors_and_convergence(ADatum, TimeFunc.ReportTime.Epoch2ISO8601(st), north, east, height,
@@ -35,6 +35,8 @@ namespace CSTransform
 
             double res = GetScaleFactorsAll(ADatum, lat, lon, alt, st, dt,
                 out CombinedGroundFactor, out ElevationFactor, out GridScaleFactor, out Convergence);
+            if (res != 0)
+                return "None";
             switch (AFactor)
             {
                 case CSScaleFactor.CombinedGroundFactor:

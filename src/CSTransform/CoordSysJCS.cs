@@ -36,7 +36,7 @@ namespace CSTransform
         {
             List<CoordSys> res = new List<CoordSys>();
 
-            StreamReader reader = new StreamReader(JCSFN);
+            using StreamReader reader = new StreamReader(JCSFN);
             XmlSerializer serializer = new XmlSerializer(typeof(JCS.Document));
 
             JCS.Document Doc = (JCS.Document)serializer.Deserialize(reader);

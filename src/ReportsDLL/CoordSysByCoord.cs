@@ -47,7 +47,7 @@ namespace CoordSysByCoords
                 " (@X BETWEEN minX and maxX) AND (@Y BETWEEN minY and maxY))" +
                 " ORDER BY Id,Ord";
             using ReportsDLL.SqliteDataBaseConnection sqliteDataBaseConnection = new(dbFile);
-            DbDataReader reader = sqliteDataBaseConnection.CreateSqliteDataBaseCommand(sql)
+            using DbDataReader reader = sqliteDataBaseConnection.CreateSqliteDataBaseCommand(sql)
                 .SetParameter("@X", X).SetParameter("@Y", Y).GetDataReader();
 
             double Xp = 0;
@@ -103,8 +103,9 @@ namespace CoordSysByCoords
             CoordSysCurrent = null;
             string sql_s = "SELECT I.* FROM (MyObjectsData AS D INNER JOIN CSIDS AS I ON D.FIPSZONE=I.FIPS) " +
                 "INNER JOIN MyObjects AS O ON D.Id=O.Id WHERE O.CId=@CId";
-            foreach (DbDataRecord record in sqliteDataBaseConnection.CreateSqliteDataBaseCommand(sql_s)
-                .SetParameter("@CId", CurrId).GetDataReader())
+            using DbDataReader reader_s = sqliteDataBaseConnection.CreateSqliteDataBaseCommand(sql_s)
+                .SetParameter("@CId", CurrId).GetDataReader();
+            foreach (DbDataRecord record in reader_s)
             {
                 ADatum = CoordSysBasic.GetTransList(record["CSID"].ToString(), record["CSZN"].ToString(), record["VCSID"].ToString(), record["VCSZN"].ToString(),
                     record["GID"].ToString(), 2010.0);

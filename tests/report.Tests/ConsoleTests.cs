@@ -31,6 +31,7 @@ public class ConsoleTests : ReportTestBase
         Assert.Equal(0, code);
         Assert.Equal("Points of WGS84\nA1 1.5\nA2 2\n", File.ReadAllText(Path.Combine(Dir, "a.txt")));
         Assert.Equal("Points of WGS84\nB1 3\n", File.ReadAllText(Path.Combine(Dir, "b.csv")));
+        Assert.Equal(Stimulsoft.Report.StiExportFormat.Excel2007, JReports.GetStiExportFormatByExt(".xlsx"));
         Assert.Contains(Path.Combine(AppContext.BaseDirectory, "Templates", "ttf", "DejaVuSans.ttf"), StiFontCollection.FontFiles);
     }
 
@@ -70,6 +71,7 @@ public class ConsoleTests : ReportTestBase
 
         Assert.Equal((0, "4 0 2 2 4 2020.5\n"), RunConsole(template, json, "/R", file));
         Assert.Equal((0, "9 2 0 3 1 0\n"), RunConsole(template, json, "/R", "none.jcs", "9", "2", "0", "3", "1"));
+        Assert.Equal((0, "9 1 0 3 1 0\n"), RunConsole(template, json, "/R", "none.jcs", "x", "1"));
     }
 
     [Fact]
@@ -78,6 +80,9 @@ public class ConsoleTests : ReportTestBase
         TRReportDefaultVars defaults = new TRReportDefaultVars("") { SubReport = Write("sub.mrt", "Sub {Items.Name}\n"), SubReportJSON = Write("sub.json", "{\"Items\": [{\"Name\": \"S1\"}]}") };
 
         Assert.Equal("Points of WGS84\nP1 45\n\nSub S1\n", Report(Template, defaults: defaults));
+        string exports = Path.Combine(Dir, "a.txt") + ";" + Path.Combine(Dir, "b.txt");
+        Assert.Equal(0, JReports.Report(Write("t.mrt", Template), Write("a.json", PointsJson) + ";" + Write("b.json", PointsJson), exports, defaults));
+        Assert.Equal("Points of WGS84\nP1 45\n\nSub S1\n", File.ReadAllText(Path.Combine(Dir, "b.txt")));
     }
 
     [Fact]

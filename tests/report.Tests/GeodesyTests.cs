@@ -118,6 +118,7 @@ public class GeodesyTests : ReportTestBase
         Assert.Equal("10.000", ReportFunc.GetStringValueByType_Z(geo, 3.048, "4"));
         Assert.Equal("S 45° 30.0'", ReportFunc.GetStringValueByType_X("", -45.5, "8", "1", "1"));
         Assert.Equal("f", ReportFunc.GetUnitTypeShortName("4"));
+        Assert.Equal("lk", ReportFunc.GetUnitTypeShortName("10"));
         Assert.Equal("", ReportFunc.GetUnitTypeShortName("-1"));
         Assert.Equal(270, ReportFunc.GetELon(-90));
         Assert.Equal(-270, ReportFunc.GetWLon(90));
@@ -168,7 +169,8 @@ public class GeodesyTests : ReportTestBase
         Assert.Equal(-gamma, Parse(ReportFunc.GetConvergence(utm, 45, -95, 500, 0, 0, "8")), 4);
         Assert.Equal(r / (r + h), Parse(ReportFunc.GetElevationFactor(utm, 45, -91, 500, 2020, 2020, "8")), 7);
         Assert.Equal(k * r / (r + h), Parse(ReportFunc.GetCombinedGroundFactor(utm, 45, -91, 500, 2020, 2020, "8")), 1e-6);
-        Assert.Equal("0.00000000", ReportFunc.GetGridScaleFactor(ReportFunc.GetDefCSDatumByID("NAD83_2011_GEO"), 45, -91, 500, 0, 0, "8"));
+        Assert.Equal("None", ReportFunc.GetGridScaleFactor(ReportFunc.GetDefCSDatumByID("NAD83_2011_GEO"), 45, -91, 500, 0, 0, "8"));
+        Assert.Equal("None", ReportFunc.GetConvergence("", 45, -91, 500, 0, 0, "8"));
     }
 
     [Fact]

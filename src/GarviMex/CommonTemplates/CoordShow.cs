@@ -188,7 +188,7 @@ namespace CoordShow
 
         public static string TEUnitTypeName = "Unit type";
 		public static string[] TEUnitType_Names = { "", "miles", "kilometers", "inches", "feet", "yards", "millimeters", "centimeters", "meters", "survey feet", "links" };
-		public static string[] TEUnitType_ShortNames = { "", "mi", "km", "in", "f", "yd", "mm", "cm", "m", "sf", "nm" };
+		public static string[] TEUnitType_ShortNames = { "", "mi", "km", "in", "f", "yd", "mm", "cm", "m", "sf", "lk" };
 
 		public static string TEUnitTypeName_lang = TEUnitTypeName;
 		public static string[] TEUnitType_Names_lang = TEUnitType_Names;                         // { 1..10 }

@@ -44,16 +44,16 @@ namespace ReportsDLL
             // иначе берем переменные из параметров
             if (args.Length > iBeg)
                 ADV.JCS = args[iBeg];
-            if (args.Length > iBeg + 1)
-                Int32.TryParse(args[iBeg + 1], out ADV.UnitType);
-            if (args.Length > iBeg + 2)
-                Int32.TryParse(args[iBeg + 2], out ADV.TimeType);
-            if (args.Length > iBeg + 3)
-                Int32.TryParse(args[iBeg + 3], out ADV.AngleType);
-            if (args.Length > iBeg + 4)
-                Int32.TryParse(args[iBeg + 4], out ADV.AngleRound);
-            if (args.Length > iBeg + 5)
-                Int32.TryParse(args[iBeg + 5], out ADV.LengthRound);
+            if (args.Length > iBeg + 1 && Int32.TryParse(args[iBeg + 1], out int AUnitType))
+                ADV.UnitType = AUnitType;
+            if (args.Length > iBeg + 2 && Int32.TryParse(args[iBeg + 2], out int ATimeType))
+                ADV.TimeType = ATimeType;
+            if (args.Length > iBeg + 3 && Int32.TryParse(args[iBeg + 3], out int AAngleType))
+                ADV.AngleType = AAngleType;
+            if (args.Length > iBeg + 4 && Int32.TryParse(args[iBeg + 4], out int AAngleRound))
+                ADV.AngleRound = AAngleRound;
+            if (args.Length > iBeg + 5 && Int32.TryParse(args[iBeg + 5], out int ALengthRound))
+                ADV.LengthRound = ALengthRound;
         }
 
         // Получить имя файла для AKey
@@ -187,7 +187,8 @@ namespace ReportsDLL
                                     subReport.Dictionary.Databases.Clear();
                                     subReport.RegData("JSONReport", Stimulsoft.Base.StiJsonToDataSetConverter.GetDataSetFromFile(ADV.SubReportJSON));
                                     subReport.Dictionary.Synchronize();
-                                    // Подключаем его к основному отчету
+                                    // Подключаем его к основному отчету вместо субрепорта прошлого файла
+                                    report.SubReports.Clear();
                                     report.SubReports.Add(subReport);
                                 }
                             }
@@ -251,7 +252,7 @@ namespace ReportsDLL
                 return Stimulsoft.Report.StiExportFormat.Pdf;
             if (String.Compare(AExt, ".docx", true) == 0)
                 return Stimulsoft.Report.StiExportFormat.Word2007;
-            if (String.Compare(AExt, ".xls", true) == 0)
+            if (String.Compare(AExt, ".xlsx", true) == 0)
                 return Stimulsoft.Report.StiExportFormat.Excel2007;
             if (String.Compare(AExt, ".ods", true) == 0)
                 return Stimulsoft.Report.StiExportFormat.Ods;
